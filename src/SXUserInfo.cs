@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class SXUserInfo : MonoBehaviour
+{
+	private void Start()
+	{
+	}
+
+	private void Update()
+	{
+	}
+}
