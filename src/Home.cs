@@ -4,7 +4,7 @@ public class Home : UnityEngine.MonoBehaviour
 {
     private void Start()
     {
-        MusicController.Music.BG_menu();
+        PELROBEXPlayMusic.instance.playBGMusic();
     }
 
     private void Update()

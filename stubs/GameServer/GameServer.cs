@@ -1,0 +1,1 @@
+class GameServerProgram { static void Main() { } }
