@@ -105,6 +105,12 @@ public class LinPoinImgCtr : MonoBehaviour
 			array[1] = this.pointImg.GetComponent<RectTransform>().localPosition;
 			array[0] = array[1] + new Vector3(0f, -50f, 0f);
 		}
+		else if (this.pointDirection == LinDirection.zuo)
+		{
+			Debug.LogError("pointDirection == LinDirection.shang");
+			array[1] = this.pointImg.GetComponent<RectTransform>().localPosition;
+			array[0] = array[1] + new Vector3(-50f, 0f, 0f);
+		}
 		Debug.LogError("poss[0] = " + array[0]);
 		Debug.LogError("poss[1] = " + array[1]);
 		this.isAnimate = true;

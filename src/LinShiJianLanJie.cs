@@ -35,6 +35,13 @@ public class LinShiJianLanJie : MonoBehaviour, IPointerDownHandler, IPointerUpHa
 
 
         GameObject current = data.pointerCurrentRaycast.gameObject;
+        foreach (RaycastResult result in results)
+        {
+            if (result.gameObject != current)
+            {
+                ExecuteEvents.Execute(result.gameObject, data, function);
+            }
+        }
     }
 
 

@@ -55,15 +55,13 @@ public class LinSteamingAssetsCtr : MonoBehaviour {
 
 		string jarPath = path;
 		var loadjson = new WWW(jarPath);
+		while (!loadjson.isDone) { }
 		if (loadjson.error != null)
 		{
 			Debug.LogError("error : " + jarPath);
 			Debug.LogError("www.error = " +loadjson.error);
 			return "";
 		}
-		// This busy-waits on the main thread until the request finishes; the error check above
-		// runs before completion, so late errors are not caught.
-		while (!loadjson.isDone) { }
 		return loadjson.text;//调用这种方法可以获取到文件中的内容
 	}
 	public static string getCunDangFloderPath(string fileName){

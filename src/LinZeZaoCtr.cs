@@ -66,11 +66,15 @@ public class LinZeZaoCtr : MonoBehaviour {
 		} else if(pointDirectio == LinDirection.you){
 			allVecs[1] =pointImg.GetComponent<RectTransform> ().localPosition;
 			allVecs[0] = allVecs[1] + new Vector3(50,0,0);
+		} else if(pointDirectio == LinDirection.xia){
+			allVecs[1] =pointImg.GetComponent<RectTransform> ().localPosition;
+			allVecs[0] = allVecs[1] + new Vector3(0,-50,0);
+		} else if(pointDirectio == LinDirection.zuo){
+			allVecs[1] =pointImg.GetComponent<RectTransform> ().localPosition;
+			allVecs[0] = allVecs[1] + new Vector3(-50,0,0);
 		}
 		
 		
-		// For directions other than up or right both path points stay at zero, so the arrow moves
-		// toward the local origin.
 		tweenPath =pointImg.GetComponent<RectTransform> ().DOLocalPath(allVecs, 1	, PathType.Linear, PathMode.Full3D,10).SetLoops (-1);
 		
 		
@@ -95,9 +99,7 @@ public class LinZeZaoCtr : MonoBehaviour {
 		float centerY = pos.y;
 		float maxWidth = 50;
 
-		// Passing -1 sets the gap to -1, so the arrow sits one unit inside the target edge instead
-		// of 50 units away.
-		if (offset == -1) {
+		if (offset != -1) {
 			maxWidth = offset;
 		}
 		if(direction == LinDirection.shang){
@@ -109,9 +111,7 @@ public class LinZeZaoCtr : MonoBehaviour {
 			centerX = centerX - rect.x - maxWidth;
 		}else if(direction == LinDirection.you){
 			centerX = centerX + rect.x +maxWidth;
-			// Rotate is relative, so each call with the right direction turns the arrow a further
-			// 90 degrees; only the up direction resets the angles.
-			pointImg.transform.Rotate(new Vector3(0,0,-90),Space.Self);
+			pointImg.transform.localEulerAngles = new Vector3(0,0,-90);
 		}
 		if (offsetX != 0) {
 			centerX += offsetX;

@@ -59,7 +59,7 @@ public class PELROBEXDingShi : MonoBehaviour {
                 timeCount = maxTimeCount;
             }
 
-            oneSecondPassAct();
+            if (oneSecondPassAct != null) oneSecondPassAct();
 
             if (PELROBEXShiMingTool.isYouKe() || (!PELROBEXUserInfoModel.getChengNian()))
             {

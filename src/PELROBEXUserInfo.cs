@@ -508,7 +508,7 @@ public class PELROBEXUserInfoModel : MonoBehaviour
     }
     public static string getLastUserName()
     {
-        return XLUserInfo.getString("lastUserName", "");
+        return PlayerPrefs.GetString("lastUserName");
     }
 
 

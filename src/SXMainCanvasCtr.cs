@@ -74,8 +74,8 @@ public class SXMainCanvasCtr : MonoBehaviour
                 {
                     msg = $"获取信息成功";
 
-                    int coins = (int)jsonData["coins"];   //金币
-                    int props = (int)jsonData["props"];    //道具
+                    int coins = (int)jsonData["content"]["coins"];   //金币
+                    int props = (int)jsonData["content"]["props"];    //道具
 
                   
                 }

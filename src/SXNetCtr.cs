@@ -11,7 +11,7 @@ using LitJson;
 /// </summary>
 public class SXNetCtr : MonoBehaviour
 {
-    private static readonly string baseUrl = "http://203.0.113.10:8101";
+    private static readonly string baseUrl = Environment.GetEnvironmentVariable("SX_SERVER_URL") ?? "http://203.0.113.10:8101";
 
     // Start is called before the first frame update
     void Start()

@@ -45,6 +45,7 @@ public class XLDingShiCtr : MonoBehaviour {
 		}
 	
 		timeCount = maxTimeCount;
+		PELROBEXShiMingTool.refreshStartTime ();
 		dingShiCoroutine = StartCoroutine (dingShi ());
 
 	}

@@ -11,7 +11,7 @@ public class XLUserInfo
     }
     public static int GetGeemCount()
     { 
-        return 100;
+        return getInt("GeemCount", 100);
     }
 
     public static void SetGeemCount(int newValue)
