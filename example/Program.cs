@@ -72,6 +72,14 @@ public static class Scenes
 
     static void HomeScene()
     {
+        // The play-time timer ticks before the second timer on the camera, so its reminder shows.
+        XLDingShiCtr timer = Add<XLDingShiCtr>("DingShi");
+        timer.timeText = Add<Text>("DingShiTimeText", timer.transform);
+        QiangZhiTUiChuPanelCtr exitPanel = timer.qtCtr = Add<QiangZhiTUiChuPanelCtr>("QiangZhiPanel", Make("QiangZhiParent", timer.transform).transform, false);
+        exitPanel.tiShiNeiRongText = Add<Text>("QiangZhiText", exitPanel.transform);
+        exitPanel.queDingBtn = MakeButton("QiangZhiQueDingBtn", exitPanel.transform);
+        exitPanel.exitBtn = MakeButton("QiangZhiExitBtn", exitPanel.transform);
+
         GameObject camera = Make("Main Camera");
         camera.AddComponent<Camera>();
         camera.AddComponent<PELROBEXDingShi>();
@@ -123,13 +131,6 @@ public static class Scenes
         XLLoginTiShi tip = Add<XLLoginTiShi>("LoginTiShi");
         tip.tiShiNeiRongText = Add<Text>("LoginTiShiText", tip.transform);
         tip.queDingBtn = MakeButton("LoginTiShiQueDingBtn", tip.transform);
-
-        XLDingShiCtr timer = Add<XLDingShiCtr>("DingShi");
-        timer.timeText = Add<Text>("DingShiTimeText", timer.transform);
-        QiangZhiTUiChuPanelCtr exitPanel = timer.qtCtr = Add<QiangZhiTUiChuPanelCtr>("QiangZhiPanel", Make("QiangZhiParent", timer.transform).transform, false);
-        exitPanel.tiShiNeiRongText = Add<Text>("QiangZhiText", exitPanel.transform);
-        exitPanel.queDingBtn = MakeButton("QiangZhiQueDingBtn", exitPanel.transform);
-        exitPanel.exitBtn = MakeButton("QiangZhiExitBtn", exitPanel.transform);
 
         Button testButton = MakeButton("TestButton", null, -300, -250);
         testButton.onClick.AddListener(testButton.gameObject.AddComponent<TestBtn>().btnClicked);
