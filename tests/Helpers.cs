@@ -7,6 +7,12 @@ using UnityEngine;
 
 static class Engine
 {
+    // The account server stand-in on a free port, which SXNetCtr is pointed at.
+    public static readonly int serverPort = FreePort();
+    public static HttpListener server = GameServer.Start(serverPort);
+
+    static Engine() { Environment.SetEnvironmentVariable("SX_SERVER_URL", "http://127.0.0.1:" + serverPort); }
+
     // A fresh engine and save folder, with the default account (a minor) and no cached save.
     public static void Fresh()
     {
