@@ -81,12 +81,7 @@ namespace DG.Tweening
     {
         public static void Kill(this Tween t, bool complete = false)
         {
-            if (t == null || !DOTweenComponent.running.Remove(t)) return;
-            if (complete)
-            {
-                ((Tweener)t).Apply(1);
-                if (t.onComplete != null) t.onComplete();
-            }
+            if (t != null) DOTweenComponent.running.Remove(t);
         }
 
         public static T SetLoops<T>(this T t, int loops) where T : Tween
