@@ -39,7 +39,7 @@ public class LinPoinImgCtr : MonoBehaviour
 	public void pointToWordPos(Vector3 wordPos, LinDirection direction = LinDirection.shang, int offset = -1)
 	{
 		this.pointImg.gameObject.SetActive(true);
-		this.pointTo((Vector2)wordPos, direction, offset);
+		this.pointTo(this.WorldToCanvasPos(base.gameObject.GetComponent<RectTransform>(), wordPos), direction, offset);
 	}
 
 	public void pointTo(Vector2 pos, LinDirection direction = LinDirection.shang, int offset = -1)

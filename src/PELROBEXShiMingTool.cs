@@ -73,6 +73,10 @@ public class PELROBEXShiMingTool : MonoBehaviour {
         int now = DateTime.Now.Year;
 
         int actualAgeDisplay = (now - then);
+        if (DateTime.Now < BirthDt.AddYears(actualAgeDisplay))
+        {
+            actualAgeDisplay--;
+        }
 
         Debug.LogError("您的年龄是:" + actualAgeDisplay);
         return actualAgeDisplay;
@@ -229,7 +233,7 @@ public class PELROBEXShiMingTool : MonoBehaviour {
     /// <returns></returns>
     public static int getToDayYouXiShiChang()
     {
-        return PELROBEXUserInfo.getInt(DateTime.Now.ToString().Substring(0, 9)) + getThisTimeYouXiShiChang();
+        return PELROBEXUserInfo.getInt(DateTime.Now.ToShortDateString()) + getThisTimeYouXiShiChang();
     }
 
 
@@ -241,7 +245,7 @@ public class PELROBEXShiMingTool : MonoBehaviour {
             return true;
         }
 
-        string toMothStr = DateTime.Now.ToString().Substring(0, 7) + "chongZhiJinE";
+        string toMothStr = DateTime.Now.ToString("yyyy-MM") + "chongZhiJinE";
 
         //获取原有存储的
         Debug.LogError("DateTime.Now.ToString().Substring(2,7) = " + System.DateTime.Now.ToString());
@@ -273,7 +277,7 @@ public class PELROBEXShiMingTool : MonoBehaviour {
 
     public static void addChongZhiJinE2(int jinE)
     {
-        string toMothStr = DateTime.Now.ToString().Substring(0, 7) + "chongZhiJinE";
+        string toMothStr = DateTime.Now.ToString("yyyy-MM") + "chongZhiJinE";
         //获取原有存储的
         int oldJinE = PELROBEXUserInfo.getInt(toMothStr);
         int currentSaveChongZhiJinE = oldJinE + jinE;
@@ -301,7 +305,7 @@ public class PELROBEXShiMingTool : MonoBehaviour {
     {
  
         //获取今日游戏时间
-        string dateStr = System.DateTime.Now.ToString().Substring(0, 9);
+        string dateStr = System.DateTime.Now.ToShortDateString();
         int toDayTime = PELROBEXUserInfo.getInt(dateStr);
 
         //获取本次游戏时间 停止的时候 累加

@@ -23,7 +23,7 @@ public class SXNetCtr : MonoBehaviour
     public static void WebReqCallBack_GetUserInfo(UnityWebRequest webReq)
     {
         Debug.LogError("webReq_Rigiste = " + webReq);
-        if (webReq.isNetworkError)
+        if (webReq.isNetworkError || webReq.isHttpError)
         {
             Debug.LogError("请求错误");
             XUIMidMsg.Instance.ShowMsg("网络错误", Color.white, 0);

@@ -231,7 +231,7 @@ public class SXShopCtr : MonoBehaviour
 		SXNetCtr.InCreaseCoinAmount(delegate (UnityWebRequest webReq)
 		{
 			Debug.LogError("webReq_Rigiste = " + webReq);
-			if (webReq.isNetworkError)
+			if (webReq.isNetworkError || webReq.isHttpError)
 			{
 				Debug.LogError("请求错误");
 				resultAct.Invoke(true, false);
@@ -258,7 +258,7 @@ public class SXShopCtr : MonoBehaviour
 		SXNetCtr.InCreaseXinXinAmount(delegate (UnityWebRequest webReq)
 		{
 			Debug.LogError("webReq_Rigiste = " + webReq);
-			if (webReq.isNetworkError)
+			if (webReq.isNetworkError || webReq.isHttpError)
 			{
 				Debug.LogError("请求错误");
 				resultAct.Invoke(true, false);
@@ -285,7 +285,7 @@ public class SXShopCtr : MonoBehaviour
 		SXNetCtr.GetUserInfo(delegate (UnityWebRequest webReq)
 		{
 			Debug.LogError("webReq_Rigiste = " + webReq);
-			if (webReq.isNetworkError)
+			if (webReq.isNetworkError || webReq.isHttpError)
 			{
 				Debug.LogError("请求错误");
 				resultAct.Invoke(true, false, null);

@@ -20,10 +20,12 @@ public class XLDingShiCtr : MonoBehaviour {
 	public static bool faDong = true;
 	Coroutine dingShiCoroutine;
 	void Start () {
-		// Only the first instance is kept across scene loads, but share always points to the
-		// latest one that started.
+		// Only the first instance is kept across scene loads; a later copy destroys itself.
 		if (share == null) {
 			DontDestroyOnLoad (this.gameObject);
+		} else if (share != this) {
+			Destroy (this.gameObject);
+			return;
 		}
 		share = this;
 		Debug.LogError ("XLDingShi - 0");

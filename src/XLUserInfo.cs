@@ -314,7 +314,7 @@ public class XLUserInfo
 
         var nowDate = System.DateTime.Now.ToShortDateString().ToString();
 
-        string resultKey = "remainPurchases_" + nowDate;
+        string resultKey = "gouMaiXianZhi_" + nowDate;
 
         string savedString;
 
@@ -344,7 +344,7 @@ public class XLUserInfo
     {
         var nowDate = System.DateTime.Now.ToShortDateString().ToString();
 
-        string resultKey = "remainPurchases_" + nowDate;
+        string resultKey = "gouMaiXianZhi_" + nowDate;
 
         string savedString;
 

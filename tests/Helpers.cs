@@ -37,7 +37,7 @@ static class Engine
 
     public static T Get<T>(string name) { return Player.Find(name).GetComponent<T>(); }
 
-    public static string Today { get { return DateTime.Now.ToString().Substring(0, 9); } }
+    public static string Today { get { return DateTime.Now.ToShortDateString(); } }
 
     public static bool Night { get { return DateTime.Now.Hour >= 22 || DateTime.Now.Hour < 8; } }
 

@@ -43,7 +43,9 @@ public class LimitTests
         Assert.Equal(91, PELROBEXUserInfo.getInt(Engine.Today));
         Assert.Equal(0, PELROBEXShiMingTool.getThisTimeYouXiShiChang());
 
-        Assert.Equal(DateTime.Now.Year - 2010, PELROBEXShiMingTool.panDuanChengNianWithIdNumber("110101201003071234"));
+        Assert.Equal(DateTime.Now.Year - 2010, PELROBEXShiMingTool.panDuanChengNianWithIdNumber("110101201001011234"));
+        string birthday = DateTime.Now.AddYears(-18).AddDays(1).ToString("yyyyMMdd");
+        Assert.Equal(17, PELROBEXShiMingTool.panDuanChengNianWithIdNumber("110101" + birthday + "1234"));
     }
 
     [Fact]
@@ -153,6 +155,22 @@ public class LimitTests
     }
 
     [Fact]
+    public void TimerStaysOneAcrossSceneLoadsAndExitStopsIt()
+    {
+        Engine.Home();
+        XLDingShiCtr kept = XLDingShiCtr.share;
+        Player.Load("HomeScene");
+        Player.Frame();
+        Assert.Same(kept, XLDingShiCtr.share);
+        Player.Load("LoadScene");
+        Assert.True(XLDingShiCtr.share);
+        XLDingShiCtr.exiteGame();
+        string stopped = Engine.Get<Text>("DingShiTimeText").text;
+        Player.Wait(1.5f);
+        Assert.Equal(stopped, Engine.Get<Text>("DingShiTimeText").text);
+    }
+
+    [Fact]
     public void SecondTimerCallsItsHookAndStopsAtTheLimit()
     {
         Engine.Fresh();
@@ -205,7 +223,7 @@ public class LimitTests
         int paid = 0;
         panel.chongZhiResultAct = (n) => paid++;
         Assert.Equal("充值成功", Recharge(30));
-        Assert.Equal(30, PELROBEXUserInfo.getInt(DateTime.Now.ToString().Substring(0, 7) + "chongZhiJinE"));
+        Assert.Equal(30, PELROBEXUserInfo.getInt(DateTime.Now.ToString("yyyy-MM") + "chongZhiJinE"));
         panel.resultButton.onClick.Invoke();
         panel.resultButton.onClick.Invoke();
         Assert.Equal(1, paid);

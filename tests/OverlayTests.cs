@@ -156,16 +156,17 @@ public class OverlayTests
         Transform[] arrows = new Transform[4];
         Vector3[] rests = new Vector3[4];
         Image target = new GameObject("PointTarget").AddComponent<Image>();
-        target.transform.localPosition = new Vector3(200, 100, 0);
+        target.transform.localPosition = new Vector3(300, 100, 0);
         for (int i = 0; i < 4; i++)
         {
             LinPoinImgCtr pointer = new GameObject("Pointer" + i).AddComponent<LinPoinImgCtr>();
             pointer.gameObject.AddComponent<Canvas>();
+            pointer.transform.localPosition = new Vector3(100, 0, 0);
             pointer.pointImg = new GameObject("PointerArrow" + i).AddComponent<Image>();
             pointer.pointImg.transform.SetParent(pointer.transform, false);
             pointer.pointImg.transform.sizeDelta = new Vector2(40, 60);
             Assert.Same(pointer, LinPoinImgCtr.ins);
-            pointer.pointToWordPos(new Vector3(50, 50, 0), LinDirection.zuo);
+            pointer.pointToWordPos(new Vector3(150, 50, 0), LinDirection.zuo);
             Assert.Equal(new Vector3(10, 50, 0), pointer.pointImg.transform.localPosition);
             pointer.hidePointImg();
             Assert.False(pointer.pointImg.gameObject.activeSelf);

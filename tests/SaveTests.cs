@@ -34,7 +34,9 @@ public class SaveTests
         XLUserInfo.setRenWuState(1, 2);
         XLUserInfo.setScore(77);
         XLUserInfo.setLiXianShouYiCount(1, 40);
+        Assert.Equal(30, XLUserInfo.getShenYuGouMaiCiShu());
         XLUserInfo.setGouMaiXianZhiWithIndex(2, 7);
+        XLUserInfo.setShengYuGouMaiCiShu(12);
         Assert.Equal(5, XLUserInfo.getShenFanPaiCiShu());
         XLUserInfo.setShengYuFanPaiCiShu(4);
         XLUserInfo.saveFanPaiUpdateTime();
@@ -55,6 +57,7 @@ public class SaveTests
         Assert.Equal(40, XLUserInfo.getLiXianShouYiCount(1));
         Assert.Equal(7, XLUserInfo.getXianGouWithBoxIndex(2));
         Assert.Equal(30, XLUserInfo.getXianGouWithBoxIndex(3));
+        Assert.Equal(12, XLUserInfo.getShenYuGouMaiCiShu());
         Assert.Equal(4, XLUserInfo.getShenFanPaiCiShu());
         Assert.True(XLUserInfo.getLastUpdateFanPaiTimeInterval() < TimeSpan.FromMinutes(2));
         Assert.True(PELROBEXUserInfo.getLiKaiShiJian() < TimeSpan.FromMinutes(2));

@@ -16,6 +16,7 @@ namespace UnityEngine.Networking
         readonly HttpRequestMessage request;
         public DownloadHandler downloadHandler { get; } = new DownloadHandler();
         public bool isNetworkError { get; private set; }
+        public bool isHttpError { get; private set; }
 
         UnityWebRequest(HttpRequestMessage request) { this.request = request; }
 
@@ -36,6 +37,7 @@ namespace UnityEngine.Networking
                 try
                 {
                     HttpResponseMessage response = await client.SendAsync(request);
+                    isHttpError = (int)response.StatusCode >= 400;
                     downloadHandler.text = await response.Content.ReadAsStringAsync();
                 }
                 catch (HttpRequestException) { isNetworkError = true; }
