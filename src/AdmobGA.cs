@@ -1,20 +1,17 @@
-using System;
-using System.Runtime.CompilerServices;
 using UnityEngine;
-using UnityEngine.UI;
 
-    public class AdmobGA : UnityEngine.MonoBehaviour
+    public class AdmobGA : MonoBehaviour
     {
         private void Awake()
         {
             if (load == null)
             {
-                UnityEngine.Object.DontDestroyOnLoad(base.gameObject);
+                DontDestroyOnLoad(gameObject);
                 load = this;
             }
             else if (load != this)
             {
-                UnityEngine.Object.Destroy(base.gameObject);
+                Destroy(gameObject);
             }
         }
 

@@ -139,7 +139,7 @@ public class ChongZhiPanelCtr : MonoBehaviour {
     private void backButtonClicked() { 
     
         Debug.LogError("backButtonClicked()");
-        this.chongZhiJieGuoTiShiPanel.transform.gameObject.SetActive(false);
+        this.chongZhiJieGuoTiShiPanel.SetActive(false);
     }
 
 

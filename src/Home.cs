@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class Home : UnityEngine.MonoBehaviour
+public class Home : MonoBehaviour
 {
     private void Start()
     {

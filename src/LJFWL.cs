@@ -15,7 +15,7 @@ public class LJFWL : MonoBehaviour
 
     void Awake()
     {
-        if (Instance == null || (Instance != null && Instance.gameObject == null))
+        if (Instance == null || Instance.gameObject == null)
         {
             Instance = this;
             //切换场景其他场景也可以使用
@@ -67,7 +67,7 @@ public class LJFWL : MonoBehaviour
 
         string dicToStr = LJFWL.dicToStr(dic);
         dicToStr = dicToStr + "YOUR_SIGN_KEY";//加上密钥
-        string md5str = LJFWL.MD5String(dicToStr);//得到签名
+        string md5str = MD5String(dicToStr);//得到签名
         Debug.LogError("md5 sign = " + md5str);
         dic.Add("sign", md5str);
         UnityWebRequest webReq = UnityWebRequest.Post(url, dic);
@@ -76,7 +76,7 @@ public class LJFWL : MonoBehaviour
     }
     public static string MD5String(string str)
     {
-        byte[] bs = UTF8Encoding.UTF8.GetBytes(str);
+        byte[] bs = Encoding.UTF8.GetBytes(str);
         byte[] hs = MD5.Create().ComputeHash(bs);
         StringBuilder sb = new StringBuilder();
         foreach (byte b in hs)

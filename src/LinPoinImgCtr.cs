@@ -55,7 +55,7 @@ public class LinPoinImgCtr : MonoBehaviour
 		float num = 0f;
 		if (offset != -1)
 		{
-			num = (float)offset;
+			num = offset;
 		}
 		if (direction == LinDirection.shang)
 		{

@@ -12,7 +12,7 @@ public class LinShiJianLanJie : MonoBehaviour, IPointerDownHandler, IPointerUpHa
 
     public void OnPointerDown(PointerEventData eventData)
     {
-        PassEvent(eventData, UnityEngine.EventSystems.ExecuteEvents.pointerDownHandler);
+        PassEvent(eventData, ExecuteEvents.pointerDownHandler);
     }
 
     public void OnPointerUp(PointerEventData eventData)

@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.IO;
 using UnityEngine.UI;
-using System.IO;
 using UnityEngine.SceneManagement;
 public class LinSteamingAssetsCtr : MonoBehaviour {
 	void Start () {

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 
-    public class LoadWaiting : UnityEngine.MonoBehaviour
+    public class LoadWaiting : MonoBehaviour
     {
         public Image loadbar;
 

@@ -110,7 +110,7 @@ public class PELROBEXShiMingTool : MonoBehaviour {
             int yue = int.Parse(dateParts[1]);
             int ri = int.Parse(dateParts[2]);
             DateTime dateDataTime = new DateTime(nian, yue, ri);
-            System.TimeSpan subTime = now.Subtract(dateDataTime);
+            TimeSpan subTime = now.Subtract(dateDataTime);
             int subDaysPassed = subTime.Days;
             Debug.LogError("半月开始时间到现在 - " + subDaysPassed);
 
@@ -223,8 +223,8 @@ public class PELROBEXShiMingTool : MonoBehaviour {
         int yue2 = endGameTime.Month;
         int ri2 = endGameTime.Day;
         
-        System.TimeSpan subTime = endGameTime.Subtract(startGameTime);
-        return (int)((subTime.Days * 24 * 60) + (subTime.Hours * 60) + subTime.Minutes);
+        TimeSpan subTime = endGameTime.Subtract(startGameTime);
+        return (subTime.Days * 24 * 60) + (subTime.Hours * 60) + subTime.Minutes;
     }
 
     /// <summary>
@@ -305,11 +305,11 @@ public class PELROBEXShiMingTool : MonoBehaviour {
     {
  
         //获取今日游戏时间
-        string dateStr = System.DateTime.Now.ToShortDateString();
+        string dateStr = DateTime.Now.ToShortDateString();
         int toDayTime = PELROBEXUserInfo.getInt(dateStr);
 
         //获取本次游戏时间 停止的时候 累加
-        int time = PELROBEXShiMingTool.getThisTimeYouXiShiChang();
+        int time = getThisTimeYouXiShiChang();
 
         //将本次游戏时间累计  保存
         int currenSaveTime = toDayTime + time;

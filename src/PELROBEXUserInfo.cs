@@ -135,7 +135,7 @@ public class PELROBEXUserInfo : MonoBehaviour
     public static bool refreshQianDaoInfo()
     {
         string temptKey = "PreviousRefreshQianDaoInfo";
-        string dataStr = DateTime.Now.ToShortDateString().ToString();
+        string dataStr = DateTime.Now.ToShortDateString();
         string previousStr = getString(temptKey);
         if (dataStr.CompareTo(previousStr) == 0)
         {

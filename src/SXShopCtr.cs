@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Runtime.CompilerServices;
 using LitJson;
 using UnityEngine;
 using UnityEngine.Networking;
@@ -146,7 +145,7 @@ public class SXShopCtr : MonoBehaviour
 					XUIMidMsg.Instance.ShowMsg("获取信息失败", Color.white, 0f);
 					return;
 				}
-				if (linItem.amount > (float)userInfo.gemCount)
+				if (linItem.amount > userInfo.gemCount)
 				{
 					XUIMidMsg.Instance.ShowMsg("钻石不足", Color.white, 0f);
 					return;

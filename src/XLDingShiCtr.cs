@@ -15,7 +15,7 @@ public class XLDingShiCtr : MonoBehaviour {
 	public int maxTimeCount = 30;
 
 	public int Factor = -1;
-	public static System.DateTime startGameTime;
+	public static DateTime startGameTime;
 	static int timeCount = 0;
 	public static bool faDong = true;
 	Coroutine dingShiCoroutine;
@@ -35,7 +35,7 @@ public class XLDingShiCtr : MonoBehaviour {
 	void Awake(){
 	}
 	public static void refreshStartTime(){
-		startGameTime = System.DateTime.Now;
+		startGameTime = DateTime.Now;
 	}
 	public void qiDong(){
 		Debug.LogError ("XLDingShi - 1");
@@ -144,7 +144,7 @@ public class XLDingShiCtr : MonoBehaviour {
 		if(startGameTime.Year == 1){
 			return 0;
 		}
-		DateTime thisTime = System.DateTime.Now;
+		DateTime thisTime = DateTime.Now;
 		int year = thisTime.Year;
 		int month = thisTime.Month;
 		int day = thisTime.Day ;

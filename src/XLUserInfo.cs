@@ -70,7 +70,7 @@ public class XLUserInfo
 
     public static bool getRemaindOfThirtyMinutes()
     {
-        var nowDate = System.DateTime.Now.ToShortDateString().ToString();
+        var nowDate = System.DateTime.Now.ToShortDateString();
         string result = "RemaindOfThirtyMinutes" + nowDate;
         if (!containsKey(result))
         {
@@ -82,7 +82,7 @@ public class XLUserInfo
 
     public static void setRemaindOfThirtyMinutes(bool value)
     {
-        var nowDate = System.DateTime.Now.ToShortDateString().ToString();
+        var nowDate = System.DateTime.Now.ToShortDateString();
         saveBool("RemaindOfThirtyMinutes" + nowDate, value);
     }
 
@@ -203,9 +203,9 @@ public class XLUserInfo
     {
         string resultKey = "fanPaiUpdateTime";
 
-        if (!XLUserInfo.containsKey("fanPaiUpdateTime"))
+        if (!containsKey("fanPaiUpdateTime"))
         {
-            XLUserInfo.saveFanPaiUpdateTime();
+            saveFanPaiUpdateTime();
             
         }
         string value = getString(resultKey);
@@ -294,7 +294,7 @@ public class XLUserInfo
     public static int getShenYuGouMaiCiShu()
     {
 
-        var nowDate = System.DateTime.Now.ToShortDateString().ToString();
+        var nowDate = System.DateTime.Now.ToShortDateString();
 
         string resultKey = "remainPurchases_" + nowDate;
 
@@ -312,7 +312,7 @@ public class XLUserInfo
     {
 
 
-        var nowDate = System.DateTime.Now.ToShortDateString().ToString();
+        var nowDate = System.DateTime.Now.ToShortDateString();
 
         string resultKey = "gouMaiXianZhi_" + nowDate;
 
@@ -342,7 +342,7 @@ public class XLUserInfo
 
     public static void setGouMaiXianZhiWithIndex(int index,int value)
     {
-        var nowDate = System.DateTime.Now.ToShortDateString().ToString();
+        var nowDate = System.DateTime.Now.ToShortDateString();
 
         string resultKey = "gouMaiXianZhi_" + nowDate;
 
@@ -378,7 +378,7 @@ public class XLUserInfo
 
     public static void setShengYuGouMaiCiShu(int value)
     {
-        var nowDate = System.DateTime.Now.ToShortDateString().ToString();
+        var nowDate = System.DateTime.Now.ToShortDateString();
 
         saveInt("remainPurchases_"+nowDate, value);
     }
