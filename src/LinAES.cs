@@ -44,14 +44,9 @@ public class LinAES : MonoBehaviour {
 	             bytesKeyArr.Length, '0')),
 	             bytesKeyArr, bytesKeyArr.Length);
 	 
-	     string keyHexStr = kKey.PadRight(bytesKeyArr.Length, '0');// 补位之后的密钥
-	 
 	     // 组合字节数组对象
 	     byte[] bytesIVArr = new byte[16];
 	 
-	     // VIV赋值
-	     string IVHexStr = kInitVector.PadRight(bytesIVArr.Length, '0');
-
 	     System.Array.Copy(System.Text.Encoding.UTF8.GetBytes(kInitVector.PadRight(
 	             bytesIVArr.Length, '0')),
 	     bytesIVArr, bytesIVArr.Length);

@@ -14,8 +14,7 @@ using UnityEngine.UI;
             {
                 loadbar.fillAmount += 0.008333334f;
                 yield return new WaitForEndOfFrame();
-                int num = i;
-                i = num + 1;
+                i++;
             }
             Application.LoadLevel("HomeScene");
         }

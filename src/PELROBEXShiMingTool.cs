@@ -184,7 +184,6 @@ public class PELROBEXShiMingTool : MonoBehaviour {
 
         if (isYouKe() || (!PELROBEXUserInfoModel.getChengNian()))
         {
-            DateTime dts = System.DateTime.Now;
             string ksh = System.DateTime.Now.ToString("HH");
             Debug.LogError("s24 = " + ksh);
             int ishihou = int.Parse(ksh);
@@ -219,10 +218,6 @@ public class PELROBEXShiMingTool : MonoBehaviour {
         }
 
         DateTime endGameTime = DateTime.Now;
-        int nian2 = endGameTime.Year;
-        int yue2 = endGameTime.Month;
-        int ri2 = endGameTime.Day;
-        
         TimeSpan subTime = endGameTime.Subtract(startGameTime);
         return (subTime.Days * 24 * 60) + (subTime.Hours * 60) + subTime.Minutes;
     }

@@ -59,7 +59,6 @@ public class SXShopCtr : MonoBehaviour
 	{
 		Debug.LogError("CellClicked - " + index);
 		this.currentClickedCellIndex = index;
-		int needGemAmount = this.GetNeedGemAmount();
 		this.promtGO.SetActive(true);
 	}
 
@@ -243,7 +242,6 @@ public class SXShopCtr : MonoBehaviour
 			if (json["status"].ToString().CompareTo("0") == 0)
 			{
 				arg = "获取信息成功";
-				JsonData content = json["content"];
 				resultAct.Invoke(false, false);
 				return;
 			}
@@ -270,7 +268,6 @@ public class SXShopCtr : MonoBehaviour
 			if (json["status"].ToString().CompareTo("0") == 0)
 			{
 				arg = "获取信息成功";
-				JsonData content = json["content"];
 				resultAct.Invoke(false, false);
 				return;
 			}

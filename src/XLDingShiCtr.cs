@@ -90,7 +90,6 @@ public class XLDingShiCtr : MonoBehaviour {
 				if (PELROBEXUserInfoModel.isCeShiZhangHao ()) {
 					tiXingTime = 1;
 				}
-				int thisGameTime = PELROBEXShiMingTool.getToDayYouXiShiChang ();
 				// The reminder fires once, on the tick where today's play time equals the
 				// threshold, and the stored flag keeps it from showing again.
 				if (PELROBEXShiMingTool.getToDayYouXiShiChang () == tiXingTime && XLUserInfo.getRemaindOfThirtyMinutes ()) {
@@ -111,7 +110,6 @@ public class XLDingShiCtr : MonoBehaviour {
 					PELROBEXDingShi.faDong = false;
 					qtCtr.transform.parent.gameObject.SetActive (true);
 					qtCtr.gameObject.SetActive (true);
-				int maxCount = PELROBEXUserInfoModel.getMaxGameTime ();
 					qtCtr.tiShiNeiRongText.text = getWenAn_qianZhiXiaXian();
 				}
 				DateTime now = DateTime.Now;
@@ -122,7 +120,6 @@ public class XLDingShiCtr : MonoBehaviour {
 					PELROBEXDingShi.faDong = false;
 					qtCtr.transform.parent.gameObject.SetActive (true);
 					qtCtr.gameObject.SetActive (true);
-				int maxCount = PELROBEXUserInfoModel.getMaxGameTime ();
 					string strL = "未成年人";
 
 					if (PELROBEXShiMingTool.isYouKe ())
@@ -145,9 +142,6 @@ public class XLDingShiCtr : MonoBehaviour {
 			return 0;
 		}
 		DateTime thisTime = DateTime.Now;
-		int year = thisTime.Year;
-		int month = thisTime.Month;
-		int day = thisTime.Day ;
 
 		TimeSpan span = thisTime - startGameTime;
 		// The elapsed time is truncated to whole minutes, for example 1 day 2 hours 5 minutes
