@@ -31,9 +31,9 @@ public class LinPoinImgCtr : MonoBehaviour
 		float x = this._corners[0].x + (this._corners[3].x - this._corners[0].x) / 2f;
 		float y = this._corners[0].y + (this._corners[1].y - this._corners[0].y) / 2f;
 		Vector3 wordPos = new Vector3(x, y);
-		Vector2 vector = this.WorldToCanvasPos(component, wordPos);
-		Debug.LogError("center = " + vector);
-		this.pointTo(vector, direction, offset);
+		Vector2 center = this.WorldToCanvasPos(component, wordPos);
+		Debug.LogError("center = " + center);
+		this.pointTo(center, direction, offset);
 	}
 
 	public void pointToWordPos(Vector3 wordPos, LinDirection direction = LinDirection.shang, int offset = -1)
@@ -52,27 +52,27 @@ public class LinPoinImgCtr : MonoBehaviour
 		Vector2 size = this.pointImg.GetComponent<RectTransform>().rect.size;
 		float x = pos.x;
 		float y = pos.y;
-		float num = 0f;
+		float distance = 0f;
 		if (offset != -1)
 		{
-			num = offset;
+			distance = offset;
 		}
 		if (direction == LinDirection.shang)
 		{
-			y = y + size.y + num;
+			y = y + size.y + distance;
 		}
 		else if (direction == LinDirection.xia)
 		{
 			this.pointImg.transform.Rotate(0f, 0f, 180f);
-			y = y - size.y - num;
+			y = y - size.y - distance;
 		}
 		else if (direction == LinDirection.zuo)
 		{
-			x = x - size.x - num;
+			x = x - size.x - distance;
 		}
 		else if (direction == LinDirection.you)
 		{
-			x = x + size.x + num;
+			x = x + size.x + distance;
 		}
 		Debug.LogError("linPointImg - x = " + x.ToString() + "  + y = " + y.ToString());
 		this.pointImg.GetComponent<RectTransform>().localPosition = new Vector3(x, y, 0f);
@@ -95,19 +95,19 @@ public class LinPoinImgCtr : MonoBehaviour
 		}
 		else if (this.pointDirection == LinDirection.you)
 		{
-			Debug.LogError("pointDirection == LinDirection.shang");
+			Debug.LogError("pointDirection == LinDirection.you");
 			array[1] = this.pointImg.GetComponent<RectTransform>().localPosition;
 			array[0] = array[1] + new Vector3(50f, 0f, 0f);
 		}
 		else if (this.pointDirection == LinDirection.xia)
 		{
-			Debug.LogError("pointDirection == LinDirection.shang");
+			Debug.LogError("pointDirection == LinDirection.xia");
 			array[1] = this.pointImg.GetComponent<RectTransform>().localPosition;
 			array[0] = array[1] + new Vector3(0f, -50f, 0f);
 		}
 		else if (this.pointDirection == LinDirection.zuo)
 		{
-			Debug.LogError("pointDirection == LinDirection.shang");
+			Debug.LogError("pointDirection == LinDirection.zuo");
 			array[1] = this.pointImg.GetComponent<RectTransform>().localPosition;
 			array[0] = array[1] + new Vector3(-50f, 0f, 0f);
 		}

@@ -68,13 +68,13 @@ public class PELROBEXDingShi : MonoBehaviour {
 
                 Debug.LogError("leftTime = " + leftTime);
 
-                int kejiancejuezhicishu = 30;
+                int tiXingTime = 30;
                 if (PELROBEXUserInfoModel.isCeShiZhangHao())
                 {
-                    kejiancejuezhicishu = 1;
+                    tiXingTime = 1;
                 }
 
-                if ((PELROBEXShiMingTool.getToDayYouXiShiChang() == kejiancejuezhicishu))
+                if ((PELROBEXShiMingTool.getToDayYouXiShiChang() == tiXingTime))
                 {
                     if (XLUserInfo.getRemaindOfThirtyMinutes())
                     {

@@ -56,16 +56,16 @@ public class PELROBEXShiMingTool : MonoBehaviour {
 
         Debug.LogError("idNumber = " + idNumber);
 
-        string sheng4 = idNumber.Substring(6, 8);
-        Debug.LogError("sheng ri = " + sheng4);
+        string shengRi = idNumber.Substring(6, 8);
+        Debug.LogError("sheng ri = " + shengRi);
 
-        string year = sheng4.Substring(0, 4);
+        string year = shengRi.Substring(0, 4);
         Debug.LogError("year = " + year);
 
-        string month = sheng4.Substring(4, 2);
+        string month = shengRi.Substring(4, 2);
         Debug.LogError("month = " + month);
 
-        string day = sheng4.Substring(6, 2);
+        string day = shengRi.Substring(6, 2);
 
         DateTime BirthDt = DateTime.Parse(year + "-" + month + "-" + day);
 
@@ -184,10 +184,10 @@ public class PELROBEXShiMingTool : MonoBehaviour {
 
         if (isYouKe() || (!PELROBEXUserInfoModel.getChengNian()))
         {
-            string ksh = System.DateTime.Now.ToString("HH");
-            Debug.LogError("s24 = " + ksh);
-            int ishihou = int.Parse(ksh);
-            if (ishihou < 8 || ishihou >= 22)
+            string xiaoShiStr = System.DateTime.Now.ToString("HH");
+            Debug.LogError("s24 = " + xiaoShiStr);
+            int xiaoShi = int.Parse(xiaoShiStr);
+            if (xiaoShi < 8 || xiaoShi >= 22)
             {
                 return false;
             }

@@ -255,7 +255,7 @@ public class PELROBEXUserInfo : MonoBehaviour
     {
         getJsonData_CunDang()[key] = value.ToString();
     }
-    public static void saveFlost(string key, float value)
+    public static void saveFloat(string key, float value)
     {
         getJsonData_CunDang()[key] = value.ToString();
     }
@@ -342,9 +342,9 @@ public class PELROBEXUserInfoModel : MonoBehaviour
         {
             return allSpecialAccounts;
         }
-        TextAsset sss = Resources.Load<TextAsset>("YuYan/accounts");
-        Debug.LogError("accounts.text = " + sss.text);
-        allSpecialAccounts = JsonMapper.ToObject<MyAccountModel>(sss.text);
+        TextAsset accountsText = Resources.Load<TextAsset>("YuYan/accounts");
+        Debug.LogError("accounts.text = " + accountsText.text);
+        allSpecialAccounts = JsonMapper.ToObject<MyAccountModel>(accountsText.text);
         return allSpecialAccounts;
     }
 
@@ -391,8 +391,8 @@ public class PELROBEXUserInfoModel : MonoBehaviour
     }
     public static bool isJieJiaRi()
     {
-        TextAsset sss = Resources.Load<TextAsset>("YuYan/JieJiaRi");
-        MyRiQi[] riQiModels = JsonMapper.ToObject<MyRiQi[]>(sss.text);
+        TextAsset jieJiaRiText = Resources.Load<TextAsset>("YuYan/JieJiaRi");
+        MyRiQi[] riQiModels = JsonMapper.ToObject<MyRiQi[]>(jieJiaRiText.text);
 
         DateTime timeNow = DateTime.Now;
 

@@ -97,7 +97,7 @@ public class SXShopCtr : MonoBehaviour
 	public void BuySucCallBack()
 	{
 		Debug.LogError("SXShopCtr - BuySucCallBack()");
-		LinItem linItem = this.GetSelectCommodity().commidities.allItems[0];
+		LinItem commodityItem = this.GetSelectCommodity().commidities.allItems[0];
 		SXShopCtr.IncreaseGemAmount(delegate (bool netError2, bool reqError2)
 		{
 			if (netError2)
@@ -113,24 +113,24 @@ public class SXShopCtr : MonoBehaviour
 			this.RefreshSelf();
 			this.promtGO.SetActive(false);
 			this.buyResultView.SetActive(true);
-		}, (int)linItem.amount);
+		}, (int)commodityItem.amount);
 	}
 
 	private void ConfirmBuyBtnClicked()
 	{
 		Debug.LogError("ConfrimBuyBtn()");
-		LinItem linItem = this.GetSelectCommodity().currencies.allItems[0];
-		if (linItem.itemType == LinItemType.money)
+		LinItem currencyItem = this.GetSelectCommodity().currencies.allItems[0];
+		if (currencyItem.itemType == LinItemType.money)
 		{
 			new AndroidJavaClass("com.unity3d.player.UnityPlayer").GetStatic<AndroidJavaObject>("currentActivity").Call("payAfterLogin2", new object[]
 			{
 				this.GetSelectCommodityId(),
-				((int)linItem.amount).ToString()
+				((int)currencyItem.amount).ToString()
 			});
 			return;
 		}
-		LinItem linItem2 = this.GetSelectCommodity().commidities.allItems[0];
-		if (linItem2.itemType == LinItemType.key)
+		LinItem commodityItem = this.GetSelectCommodity().commidities.allItems[0];
+		if (commodityItem.itemType == LinItemType.key)
 		{
 			SXShopCtr.GetUserInfo(delegate (bool netError, bool reqError, SXShopCtr.SXUserInfo userInfo)
 			{
@@ -144,7 +144,7 @@ public class SXShopCtr : MonoBehaviour
 					XUIMidMsg.Instance.ShowMsg("获取信息失败", Color.white, 0f);
 					return;
 				}
-				if (linItem.amount > userInfo.gemCount)
+				if (currencyItem.amount > userInfo.gemCount)
 				{
 					XUIMidMsg.Instance.ShowMsg("钻石不足", Color.white, 0f);
 					return;
@@ -177,14 +177,14 @@ public class SXShopCtr : MonoBehaviour
 						this.RefreshSelf();
 						this.promtGO.SetActive(false);
 						this.buyResultView.SetActive(true);
-					}, (int)linItem2.amount);
-				}, -(int)linItem.amount);
+					}, (int)commodityItem.amount);
+				}, -(int)currencyItem.amount);
 			});
 			return;
 		}
-		if (linItem2.itemType == LinItemType.gem)
+		if (commodityItem.itemType == LinItemType.gem)
 		{
-			Debug.LogError("targetCommodity.itemType == LinItemType.key");
+			Debug.LogError("targetCommodity.itemType == LinItemType.gem");
 			SXShopCtr.IncreaseGemAmount(delegate (bool netError2, bool reqError2)
 			{
 				if (netError2)
@@ -200,7 +200,7 @@ public class SXShopCtr : MonoBehaviour
 				this.RefreshSelf();
 				this.promtGO.SetActive(false);
 				this.buyResultView.SetActive(true);
-			}, (int)linItem2.amount);
+			}, (int)commodityItem.amount);
 		}
 	}
 
@@ -237,15 +237,15 @@ public class SXShopCtr : MonoBehaviour
 			}
 			Debug.LogError("请求成功 - " + webReq.downloadHandler.text);
 			JsonData json = JsonMapper.ToObject(webReq.downloadHandler.text);
-			string arg = "";
-			Debug.LogError("msg = " + arg);
+			string msg = "";
+			Debug.LogError("msg = " + msg);
 			if (json["status"].ToString().CompareTo("0") == 0)
 			{
-				arg = "获取信息成功";
+				msg = "获取信息成功";
 				resultAct.Invoke(false, false);
 				return;
 			}
-			arg = "获取信息失败";
+			msg = "获取信息失败";
 			resultAct.Invoke(false, true);
 		}, value);
 	}
@@ -263,15 +263,15 @@ public class SXShopCtr : MonoBehaviour
 			}
 			Debug.LogError("请求成功 - " + webReq.downloadHandler.text);
 			JsonData json = JsonMapper.ToObject(webReq.downloadHandler.text);
-			string arg = "";
-			Debug.LogError("msg = " + arg);
+			string msg = "";
+			Debug.LogError("msg = " + msg);
 			if (json["status"].ToString().CompareTo("0") == 0)
 			{
-				arg = "获取信息成功";
+				msg = "获取信息成功";
 				resultAct.Invoke(false, false);
 				return;
 			}
-			arg = "获取信息失败";
+			msg = "获取信息失败";
 			resultAct.Invoke(false, true);
 		}, value);
 	}
@@ -289,23 +289,23 @@ public class SXShopCtr : MonoBehaviour
 			}
 			Debug.LogError("请求成功 - " + webReq.downloadHandler.text);
 			JsonData json = JsonMapper.ToObject(webReq.downloadHandler.text);
-			string arg = "";
-			Debug.LogError("msg = " + arg);
+			string msg = "";
+			Debug.LogError("msg = " + msg);
 			if (json["status"].ToString().CompareTo("0") == 0)
 			{
-				arg = "获取信息成功";
+				msg = "获取信息成功";
 				JsonData jsonData = json["content"];
 				int coins = (int)jsonData["coins"];
 				int props = (int)jsonData["props"];
-				SXShopCtr.SXUserInfo arg2 = new SXShopCtr.SXUserInfo
+				SXShopCtr.SXUserInfo userInfo = new SXShopCtr.SXUserInfo
 				{
 					gemCount = coins,
 					xinXinCount = props
 				};
-				resultAct.Invoke(false, false, arg2);
+				resultAct.Invoke(false, false, userInfo);
 				return;
 			}
-			arg = "获取信息失败";
+			msg = "获取信息失败";
 			resultAct.Invoke(false, true, null);
 		});
 	}

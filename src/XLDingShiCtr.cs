@@ -94,13 +94,13 @@ public class XLDingShiCtr : MonoBehaviour {
 				// threshold, and the stored flag keeps it from showing again.
 				if (PELROBEXShiMingTool.getToDayYouXiShiChang () == tiXingTime && XLUserInfo.getRemaindOfThirtyMinutes ()) {
 					Debug.LogError ("tiXingxxxxxxxxxxxxxxxxxxxxxxxxxx " + tiXingTime);
-					string ceShi = "未成年人";
+					string shenFen = "未成年人";
 
 					if (PELROBEXShiMingTool.isYouKe ()) {
-						ceShi = "游客";
+						shenFen = "游客";
 					}
 					int maxCount = PELROBEXUserInfoModel.getMaxGameTime ();
-					string wenAn = "您是" + ceShi + ",按照相关规定,您今日只能使用" + maxCount.ToString () + "分钟游戏。目前累计时间" + 30 +"分钟。";
+					string wenAn = "您是" + shenFen + ",按照相关规定,您今日只能使用" + maxCount.ToString () + "分钟游戏。目前累计时间" + 30 +"分钟。";
 					qtCtr.gameObject.SetActive (true);
 					qtCtr.queDingBtn.gameObject.SetActive (true);
 					qtCtr.tiShiNeiRongText.text = wenAn;
@@ -120,13 +120,13 @@ public class XLDingShiCtr : MonoBehaviour {
 					PELROBEXDingShi.faDong = false;
 					qtCtr.transform.parent.gameObject.SetActive (true);
 					qtCtr.gameObject.SetActive (true);
-					string strL = "未成年人";
+					string shenFen = "未成年人";
 
 					if (PELROBEXShiMingTool.isYouKe ())
 					{
-						strL = "游客";
+						shenFen = "游客";
 					}
-				qtCtr.tiShiNeiRongText.text = "您是"+ strL +",按照有关规定，每日22点至次日8点，无法使用游戏。已经强制下线。";
+				qtCtr.tiShiNeiRongText.text = "您是"+ shenFen +",按照有关规定，每日22点至次日8点，无法使用游戏。已经强制下线。";
 					qtCtr.exitBtn.gameObject.SetActive (true);
 					qtCtr.queDingBtn.gameObject.SetActive (false);
 				}

@@ -132,9 +132,9 @@ public class XLUserInfo
         {
             saveString(resultKey, "0@0@0");
         }
-        string getString_ = getString(resultKey);
+        string savedString = getString(resultKey);
         
-        string[] array = getString_.Split('@');
+        string[] array = savedString.Split('@');
 
         array[boxIndex] = yuanBaoShuLiang.ToString();
 
@@ -215,9 +215,9 @@ public class XLUserInfo
 
         int day = int.Parse(array[2]);
         int hour = int.Parse(array[3]);
-        int miunte = int.Parse(array[4]);
+        int minute = int.Parse(array[4]);
 
-        return new System.DateTime(year,month,day,hour,miunte,0);
+        return new System.DateTime(year,month,day,hour,minute,0);
     }
 
 
@@ -475,9 +475,9 @@ public class XLUserInfo
     /// 通过key设置 float 值
     /// </summary>
 
-    public static void saveFlost(string key, float value)
+    public static void saveFloat(string key, float value)
     {
-        PELROBEXUserInfo.saveFlost(key, value);
+        PELROBEXUserInfo.saveFloat(key, value);
     }
 
 
