@@ -203,7 +203,7 @@ public class XLUserInfo
     {
         string resultKey = "fanPaiUpdateTime";
 
-        if (!containsKey("fanPaiUpdateTime"))
+        if (!containsKey(resultKey))
         {
             saveFanPaiUpdateTime();
             
